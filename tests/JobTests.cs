@@ -19,7 +19,7 @@ public class JobTests
     {
         Play.Build();
         Run(0.02f);
-        return All<MenuButton>().FirstOrDefault();
+        return Object.FindObjectOfType<MenuButton>();
     }
 
     // The pigeon of a new game, landed at lowerLimit.
@@ -27,7 +27,7 @@ public class JobTests
     {
         Menu().PlayGame();
         Run(1);
-        return All<Pigeon>().FirstOrDefault();
+        return Object.FindObjectOfType<Pigeon>();
     }
 
     // A car standing on the pigeon hits it.
