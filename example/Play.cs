@@ -112,7 +112,7 @@ public static class Play
             }
             Input.held.Remove("Fly");
             var pigeon = Object.FindObjectOfType<Pigeon>();
-            var objects = Engine.objects.Where(o => o.activeSelf).GroupBy(o => o.name).Select(g => g.Key + " x" + g.Count());
+            var objects = Object.FindObjectsOfType<Transform>().GroupBy(t => t.gameObject.name).Select(g => g.Key + " x" + g.Count());
             Console.WriteLine($"{Time.time:0.00}s: {string.Join(", ", objects)}" + (pigeon ? $"; pigeon y {pigeon.transform.localPosition.y:0.00}, hp {pigeon.hitpoints}" : ""));
         }
     }
