@@ -65,7 +65,7 @@ public class Pigeon : MonoBehaviour
                 scrambleTimer = scrambleTime;
                 for (int i = 0; i < featherCount; ++i)
                 {
-                    GameObject F = Instantiate(feather, transform.localPosition, Quaternion.identity);
+                    Instantiate(feather, transform.localPosition, Quaternion.identity);
                 }
             }
             col = true;
