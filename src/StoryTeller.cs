@@ -47,20 +47,20 @@ public class StoryTeller : MonoBehaviour
         if (auSrc.clip == null || !auSrc.isPlaying)
         {
             wordIndex++;
-            Sentence S;
+            Sentence sentence;
             // The list is chosen per word, so a hit mid-sentence garbles only the words after it;
             // scrambledSentences must have at least as many sentences as normalSentences.
             if (!pigeon.IsScrambled())
             {
-                S = normalSentences[sentenceIndex];
+                sentence = normalSentences[sentenceIndex];
             } else
             {
-                S = scrambledSentences[sentenceIndex];
+                sentence = scrambledSentences[sentenceIndex];
             }
 
-            if (wordIndex >= 0 && wordIndex < S.words.Count)
+            if (wordIndex >= 0 && wordIndex < sentence.words.Count)
             {
-                auSrc.clip = S.words[wordIndex];
+                auSrc.clip = sentence.words[wordIndex];
                 auSrc.Play();
             }
             else

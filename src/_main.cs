@@ -21,8 +21,8 @@ public class _main : MonoBehaviour
             // Next car comes 0.3 to 0.6 seconds later; the first waits the 5 seconds set in Start.
             carTimer = Random.value * 0.3f + 0.3f;
             // Cars enter at x 20 with y spread over -4.5 to 4.5, then Car removes them past -25.
-            GameObject c = Instantiate(cars[Random.Range(0, cars.Length)], new Vector3(20f, Random.value * 9f - 4.5f, 0f), Quaternion.identity);
-            c.GetComponent<Car>().speed = Random.value * 15f + 5f;
+            GameObject car = Instantiate(cars[Random.Range(0, cars.Length)], new Vector3(20f, Random.value * 9f - 4.5f, 0f), Quaternion.identity);
+            car.GetComponent<Car>().speed = Random.value * 15f + 5f;
         }
 
         // Once hitpoints reach zero, deadText shows and the menu loads after menuTimer's 5
@@ -42,7 +42,7 @@ public class _main : MonoBehaviour
     {
         // Each new section is handed this instance, since LevelSection reads its scroll and
         // destroy settings from it.
-        GameObject S = Instantiate(levelSections[Random.Range(0, levelSections.Length)], new Vector3(levelSpawnX, 0, 0), Quaternion.identity);
-        S.GetComponent<LevelSection>()._m = this;
+        GameObject section = Instantiate(levelSections[Random.Range(0, levelSections.Length)], new Vector3(levelSpawnX, 0, 0), Quaternion.identity);
+        section.GetComponent<LevelSection>()._m = this;
     }
 }
